@@ -30,7 +30,7 @@ namespace GameConfig
         private bool checkNowVersion()
         {
             //ファイルの存在チェック
-            if (!File.Exists("cfgdata\\\\update\\\\now\\\\version.key"))
+            if (!File.Exists("cfgdata/update/now/version.key"))
             {
                 MessageBox.Show("バージョンファイルがありません。\n"+
                                 "手動でバージョンアップを実施してください。",
@@ -41,7 +41,7 @@ namespace GameConfig
             else
             {
                 //ファイルオープン
-                using (Stream readfs = File.OpenRead("cfgdata\\\\update\\\\now\\\\version.key"))
+                using (Stream readfs = File.OpenRead("cfgdata/update/now/version.key"))
                 using (StreamReader reader = new StreamReader(readfs, Encoding.GetEncoding("UTF-8")))
                 {
                     // Only the first line is used; an empty file leaves null here.
@@ -62,7 +62,7 @@ namespace GameConfig
                     // Any failure, including a missing tmp folder, returns false without telling
                     // the user.
                     req.DownloadFile("http://updates.example/app/version/version.key",
-                                    "cfgdata\\\\update\\\\tmp\\\\version.key");
+                                    "cfgdata/update/tmp/version.key");
                 }
             }
             catch (Exception)
@@ -72,7 +72,7 @@ namespace GameConfig
             }
 
             //ファイルのチェック
-            using (Stream readfs = File.OpenRead("cfgdata\\\\update\\\\tmp\\\\version.key"))
+            using (Stream readfs = File.OpenRead("cfgdata/update/tmp/version.key"))
             using (StreamReader reader = new StreamReader(readfs, Encoding.GetEncoding("UTF-8")))
             {
                 serverVersion = reader.ReadLine();

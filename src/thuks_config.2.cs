@@ -877,14 +877,14 @@ namespace GameConfig
             this.keyConfigs.Add(this.radio_slow);
             this.keyConfigs.Add(this.radio_pause);
             this.keyConfigs.Add(this.radio_skip);
-            if (!File.Exists(@"cfgdata\\keyconfig_DI.cfg"))
+            if (!File.Exists(@"cfgdata/keyconfig_DI.cfg"))
             {
-                File.Create(@"cfgdata\\keyconfig_DI.cfg").Close();
+                File.Create(@"cfgdata/keyconfig_DI.cfg").Close();
 
                 // A new file holds ten Int32 codes taken from the buttons' designer texts, since
                 // loadkeyConfig has not run yet. Then come Int32 600 for the play, an Int32 name
                 // length, and the length-prefixed name.
-                using (Stream st = File.OpenWrite(@"cfgdata\\keyconfig_DI.cfg"))
+                using (Stream st = File.OpenWrite(@"cfgdata/keyconfig_DI.cfg"))
                 using (BinaryWriter bw = new BinaryWriter(st))
                 {
                     for (int i = 0; i < this.keyConfigs.Count; i++)
@@ -902,10 +902,10 @@ namespace GameConfig
 
             // This file has the same layout as the DirectInput one. Which file is used depends
             // only on which API found a pad.
-            if (!File.Exists(@"cfgdata\\keyconfig_XI.cfg"))
+            if (!File.Exists(@"cfgdata/keyconfig_XI.cfg"))
             {
-                File.Create(@"cfgdata\\keyconfig_XI.cfg").Close();
-                using (Stream st = File.OpenWrite(@"cfgdata\\keyconfig_XI.cfg"))
+                File.Create(@"cfgdata/keyconfig_XI.cfg").Close();
+                using (Stream st = File.OpenWrite(@"cfgdata/keyconfig_XI.cfg"))
                 using (BinaryWriter bw = new BinaryWriter(st))
                 {
                     for (int i = 0; i < this.keyConfigs.Count; i++)
@@ -957,12 +957,12 @@ namespace GameConfig
             if (this.directInputFlag)
             {
                 // DirectInput
-                this.keyConfigFileName = @"cfgdata\keyconfig_DI.cfg";
+                this.keyConfigFileName = @"cfgdata/keyconfig_DI.cfg";
             }
             else
             {
                 // XInput
-                this.keyConfigFileName = @"cfgdata\keyconfig_XI.cfg";
+                this.keyConfigFileName = @"cfgdata/keyconfig_XI.cfg";
             }
 
             // キーコンフィグロード
@@ -1640,30 +1640,30 @@ namespace GameConfig
                     {
                         string backupText = changeKey(target, 100);
                         setText(target, backupText);
-                        nextButton(target);
                         this.pushMoveCounts++;
+                        nextButton(target);
                     }
                     else if ((state.Y > (32767 + 20000)))
                     {
                         string backupText = changeKey(target, 101);
                         setText(target, backupText);
-                        nextButton(target);
                         this.pushMoveCounts++;
+                        nextButton(target);
                     }
 
                     if ((state.X < (32767 - 20000)))
                     {
                         string backupText = changeKey(target, 102);
                         setText(target, backupText);
-                        nextButton(target);
                         this.pushMoveCounts++;
+                        nextButton(target);
                     }
                     else if ((state.X > (32767 + 20000)))
                     {
                         string backupText = changeKey(target, 103);
                         setText(target, backupText);
-                        nextButton(target);
                         this.pushMoveCounts++;
+                        nextButton(target);
                     }
                 }
                 // Move slots 0–3 are never the last slot, so nextButton always arms the next one
@@ -1873,16 +1873,16 @@ namespace GameConfig
                     {
                         string backupText = changeKey(target, 100);
                         setText(target, backupText);
-                        nextButton(target);
                         this.pushMoveCounts++;
+                        nextButton(target);
                     }
                     else if ((state.Gamepad.LeftThumbY > 20000)
                         || (state.Gamepad.RightThumbY > 20000))
                     {
                         string backupText = changeKey(target, 101);
                         setText(target, backupText);
-                        nextButton(target);
                         this.pushMoveCounts++;
+                        nextButton(target);
                     }
 
                     if ((state.Gamepad.LeftThumbX < -20000)
@@ -1890,16 +1890,16 @@ namespace GameConfig
                     {
                         string backupText = changeKey(target, 102);
                         setText(target, backupText);
-                        nextButton(target);
                         this.pushMoveCounts++;
+                        nextButton(target);
                     }
                     else if ((state.Gamepad.LeftThumbX > 20000)
                         || (state.Gamepad.RightThumbX > 20000))
                     {
                         string backupText = changeKey(target, 103);
                         setText(target, backupText);
-                        nextButton(target);
                         this.pushMoveCounts++;
+                        nextButton(target);
                     }
                 }
                 if (threadRunID != id)

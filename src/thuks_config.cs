@@ -120,7 +120,7 @@ namespace GameConfig
             string[] args = Environment.GetCommandLineArgs();
             // Settings are written first so the game started here reads the new files. The game is
             // looked up in the current working directory.
-            System.Diagnostics.Process.Start(@".\th_PMM.exe", "NO_START_CONFIG");
+            System.Diagnostics.Process.Start(@"./th_PMM.exe", "NO_START_CONFIG");
             Application.Exit();
         }
 
@@ -155,7 +155,7 @@ namespace GameConfig
             // = 960×720, 2 = 1280×960), then the shader bool and the geometry bool. loadConfigFile
             // reads them in the same order. Every save writes the same length, so opening without
             // truncation leaves no old bytes past the end.
-            using (Stream st = File.OpenWrite(@"cfgdata\config.cfg"))
+            using (Stream st = File.OpenWrite(@"cfgdata/config.cfg"))
             using (BinaryWriter bw = new BinaryWriter(st))
             {
                 bw.Write(this.start_check.Checked);
@@ -198,13 +198,13 @@ namespace GameConfig
         /// </summary>
         private void loadConfigFile()
         {
-            if (!File.Exists(@"cfgdata\\config.cfg"))
+            if (!File.Exists(@"cfgdata/config.cfg"))
             {
                 // File.Create opens the file exclusively, so its stream must be closed before
                 // OpenWrite reopens it.
-                File.Create(@"cfgdata\\config.cfg").Close();
+                File.Create(@"cfgdata/config.cfg").Close();
 
-                using (Stream st = File.OpenWrite(@"cfgdata\\config.cfg"))
+                using (Stream st = File.OpenWrite(@"cfgdata/config.cfg"))
                 using (BinaryWriter bw = new BinaryWriter(st))
                 {
                     // These defaults match the designer: config on every start, windowed,
@@ -221,7 +221,7 @@ namespace GameConfig
             // not yet read at its designer default.
             try
             {
-                using (Stream st = File.OpenRead(@"cfgdata\\config.cfg"))
+                using (Stream st = File.OpenRead(@"cfgdata/config.cfg"))
                 using (BinaryReader br = new BinaryReader(st))
                 {
                     this.start_check.Checked = br.ReadBoolean();

@@ -186,14 +186,15 @@ namespace GameConfig.IO
             this.m_lastFileChangeTime = DateTime.Now;
 
             //! Make connection and see if the project is still there...
-            if (m_project != null)
+            // A project never saved has no location to probe.
+            if (m_project != null && this.ProjectPath != null)
             {
                 try
                 {
-                    // The listing is discarded; the call only probes whether the project location
-                    // is still reachable. Only DirectoryNotFoundException is treated as loss of
-                    // the location.
-                    String[] files = Directory.GetFiles(this.ProjectPath);
+                    // The listing of the project file's directory is discarded; the call only
+                    // probes whether the project location is still reachable. Only
+                    // DirectoryNotFoundException is treated as loss of the location.
+                    String[] files = Directory.GetFiles(Path.GetDirectoryName(this.ProjectPath));
                 }
                 catch (DirectoryNotFoundException)
                 {
@@ -656,6 +657,7 @@ namespace GameConfig.IO
                 // ProjectPath is null, so ProjectName shows "Untitled" for the new project.
                 this.CurrentProject = new CallarelGameConfigurationViewModel(CallarelGameConfigurationViewModel.ConstructModelContext(), null);
                 this.ProjectPath = null;
+                this.HasBeenSaved = false;
 
                 return true;
             }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameConfig.ConfigInterface;
 using System.ComponentModel;
 
 namespace GameConfig.UndoSystem

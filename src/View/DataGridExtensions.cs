@@ -24,7 +24,7 @@ namespace GameConfig.View
                 // into view generates it.
                 if (presenter == null)
                 {
-                    grid.ScrollIntoView(targetRow, grid.Columns[column]);
+                    grid.ScrollIntoView(context, grid.Columns[column]);
 
                     presenter = targetRow.FindVisualChildren<DataGridCellsPresenter>().FirstOrDefault();
                 }

@@ -7,7 +7,6 @@ using System.Windows.Media.Animation;
 
 using GameConfig.ViewModel;
 using GameConfig.Model;
-using GameConfig.Utilities;
 
 
 namespace GameConfig.View

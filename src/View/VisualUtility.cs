@@ -22,7 +22,7 @@ namespace GameConfig.View
         //Enumerates through all children of the input, which must be a DependencyObject.
         //Recursive search is performed on each child that isn't of type T, since
         //T may reside within a child of another type.
-        public static IEnumerable<T> FindVisualChildren<T>(DependencyObject input) where
+        public static IEnumerable<T> FindVisualChildren<T>(this DependencyObject input) where
             T : DependencyObject
         {
             if (input != null)

@@ -7,7 +7,6 @@ using System.Linq;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
-using LeaderboardGameConfigModel.Serialization;
 using System.Collections.Specialized;
 using System.Windows;
 using System.Windows.Controls;

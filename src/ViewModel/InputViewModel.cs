@@ -48,7 +48,7 @@ namespace GameConfig.ViewModel
             
             // When the model's data type string matches no enum member, m_dataType keeps its
             // default and Enum.Parse is never reached, so construction does not throw.
-            if (enumMatchConstraint.State == ConstraintState.ConstraintSatisfied)
+            if (enumMatchConstraint.State == ConstraintState.Valid)
             {
                 // successfully converted!
                 m_dataType = (InputDataType)Enum.Parse(typeof(InputDataType), input.DataType);

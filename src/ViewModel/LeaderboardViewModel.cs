@@ -369,7 +369,6 @@ namespace GameConfig.ViewModel
             }
         }
 
-        [Core.VMBackingField("m_rankingColumns")]
 		public ObservableCollection<ColumnInputViewModel> RankingColumns
         {
             get
@@ -448,6 +447,12 @@ namespace GameConfig.ViewModel
                 }
 
                 return true;
+            }
+            else if ((e as PropertyChangedEventArgs).PropertyName == "RankingColumns")
+            {
+                // The model's list of ColumnInput is replaced as a whole when a ranking column is
+                // chosen and on its undo or redo, so the view models are rebuilt from it as a reset.
+                return ProcessCollectionChangedWeakEvent<ColumnInputViewModel, ColumnInput>(ref m_rankingColumns, (this.ModelContext as Leaderboard).RankingColumns, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset), "RankingColumns");
             }
             return base.ReceiveWeakEvent(managerType, sender, e);
         }

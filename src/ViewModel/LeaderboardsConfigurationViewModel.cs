@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Windows;
-using GameConfig.Export;
 using GameConfig.Model;
 using GameConfig.Model.Core;
 using GameConfig.UndoSystem;
@@ -420,7 +419,7 @@ namespace GameConfig.ViewModel
                 {
                     // A temporary view model is used only to deep-clone the clipboard object, so
                     // the inserted model is never the clipboard instance.
-                    LeaderboardViewModel vm = new LeaderboardViewModel(leaderboard, m_parent);
+                    LeaderboardViewModel vm = new LeaderboardViewModel(leaderboard, this);
                     Leaderboard newLeaderboard = vm.DeepContextClone() as Leaderboard;
 
                     newLeaderboard.Id = nextId.ToString();

@@ -3,7 +3,6 @@ using System.Linq;
 using System.ComponentModel;
 using System.Diagnostics;
 
-using GameConfig.Utilities;
 using GameConfig.Model;
 using GameConfig.ViewModel.ConstraintResolution;
 

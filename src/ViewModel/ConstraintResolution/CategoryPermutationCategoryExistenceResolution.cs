@@ -46,7 +46,7 @@ namespace GameConfig.ViewModel.ConstraintResolution
             set
             {
                 m_newText = value;
-                NotifyPropertyChanged("NewType");
+                NotifyPropertyChanged("NewText");
             }
         }
     }
