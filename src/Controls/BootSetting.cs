@@ -268,6 +268,7 @@ namespace GameConfig.Controls
             this.textBoxPlayerName.Name = "textBoxPlayerName";
             this.textBoxPlayerName.Size = new System.Drawing.Size(374, 19);
             this.textBoxPlayerName.TabIndex = 0;
+            this.textBoxPlayerName.TextChanged += new System.EventHandler(this.textBoxPlayerName_CheckChanged);
             // 
             // groupScreenSaverCancel
             // 
@@ -311,6 +312,7 @@ namespace GameConfig.Controls
             this.checkBoxEnableReplay.TabIndex = 0;
             this.checkBoxEnableReplay.Text = "リプレイを記録する";
             this.checkBoxEnableReplay.UseVisualStyleBackColor = true;
+            this.checkBoxEnableReplay.CheckedChanged += new System.EventHandler(this.checkBoxEnableReplay_CheckedChanged);
             // 
             // BootSetting
             // 
@@ -364,7 +366,7 @@ namespace GameConfig.Controls
             // The stored value is used as a combo index. 0 to 3 selects "800x600" to "320x240" and
             // -1 clears the selection. Any other value makes the SelectedIndex setter throw
             // ArgumentOutOfRangeException.
-            int selWindowSize = IniUtility.readInt(BootSetting.INI_SECTION_NAME, WindowSize, 0);
+            int selWindowSize = IniIO.read(BootSetting.INI_SECTION_NAME, WindowSize, 0);
             //UI更新
             this.comboBoxWindowSize.SelectedIndex = selWindowSize;
 
@@ -385,7 +387,7 @@ namespace GameConfig.Controls
             this.radioButtonFPS60.Checked = false;
 
             const String FrameSkip = "FrameSkip";	//デフォルトで 0
-            int selFrameSkip = IniUtility.readInt(BootSetting.INI_SECTION_NAME, FrameSkip, 0);
+            int selFrameSkip = IniIO.read(BootSetting.INI_SECTION_NAME, FrameSkip, 0);
 
             // FrameSkip counts skipped frames. 0 gives 60 fps, 1 gives 30 (60/2) and 2 gives 15
             // (60/4). Any other stored number falls back to 60.
@@ -409,13 +411,13 @@ namespace GameConfig.Controls
             //--------------------------------------------
             {
                 const string MasterVolumeBGM = "MasterVolumeBGM";	//デフォルトで 50
-                int selMasterVolumeBgm = IniUtility.readInt(BootSetting.INI_SECTION_NAME, MasterVolumeBGM, 50);
+                int selMasterVolumeBgm = IniIO.read(BootSetting.INI_SECTION_NAME, MasterVolumeBGM, 50);
                 // The track bar runs from 0 to 100. A stored value outside that range makes the
                 // Value setter throw ArgumentOutOfRangeException.
                 this.trackBarMasterVolume.Value = selMasterVolumeBgm;
 
                 const string MasterVolumeSE = "MasterVolumeSE";
-                int selMasterVolumeSe = IniUtility.readInt(BootSetting.INI_SECTION_NAME, MasterVolumeSE, 50);
+                int selMasterVolumeSe = IniIO.read(BootSetting.INI_SECTION_NAME, MasterVolumeSE, 50);
                 // Both volume keys feed the one slider, so the SE value, applied last, is what the
                 // slider shows.
                 this.trackBarMasterVolume.Value = selMasterVolumeSe;
@@ -431,7 +433,7 @@ namespace GameConfig.Controls
                 // This is the default player name, used when the key is missing.
                 const string Value = "もっと！？無名の幻想郷の住人";
                 const string Key = "PlayerName";
-                var selPlayerName = IniUtility.readString(BootSetting.INI_SECTION_NAME, Key, Value);
+                var selPlayerName = IniIO.read(BootSetting.INI_SECTION_NAME, Key, Value);
                 this.textBoxPlayerName.Text = selPlayerName;
 
             }
@@ -516,7 +518,7 @@ namespace GameConfig.Controls
             {
                 const string Key = "PlayerName";
                 var Value = this.textBoxPlayerName.Text;
-                if (!IniUtility.writeString(BootSetting.INI_SECTION_NAME, Key, Value))
+                if (!IniIO.write(BootSetting.INI_SECTION_NAME, Key, Value))
                 {
                     return false;
                 }

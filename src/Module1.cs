@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+// The file half of IniIO: one plain INI file, BootSetting.ini in the working directory, made of
+// [Section] lines and key=value lines. Section and key names match without regard to case and
+// the first match wins; the file is read and written as UTF-8.
+internal static class Module1
+{
+	private const string FileName = "BootSetting.ini";
+
+	// The value of key in section, or defValue when the file, the section or the key is missing.
+	public static string oa(string section, string key, string defValue)
+	{
+		if (!File.Exists(FileName))
+		{
+			return defValue;
+		}
+		bool inSection = false;
+		foreach (string line in File.ReadAllLines(FileName))
+		{
+			string text = line.Trim();
+			if (text.StartsWith("[") && text.EndsWith("]"))
+			{
+				inSection = string.Equals(text.Substring(1, text.Length - 2).Trim(), section, StringComparison.OrdinalIgnoreCase);
+			}
+			else if (inSection)
+			{
+				int equals = text.IndexOf('=');
+				if (equals > 0 && string.Equals(text.Substring(0, equals).Trim(), key, StringComparison.OrdinalIgnoreCase))
+				{
+					return text.Substring(equals + 1).Trim();
+				}
+			}
+		}
+		return defValue;
+	}
+
+	// The value of key in section as a number, or defValue when it is missing or no number.
+	public static int ob(string section, string key, int defValue)
+	{
+		int value;
+		return int.TryParse(oa(section, key, null), out value) ? value : defValue;
+	}
+
+	// Sets key in section to value, making the file, the section or the key as needed and keeping
+	// every other line; false when the file cannot be read or written.
+	public static bool oc(string section, string key, string value)
+	{
+		try
+		{
+			List<string> lines = File.Exists(FileName) ? new List<string>(File.ReadAllLines(FileName)) : new List<string>();
+			string entry = key + "=" + value;
+			bool inSection = false;
+			bool written = false;
+			// Where a new key goes: after the last non-blank line of the section, once it is found.
+			int insertAt = -1;
+			for (int i = 0; i < lines.Count && !written; i++)
+			{
+				string text = lines[i].Trim();
+				if (text.StartsWith("[") && text.EndsWith("]"))
+				{
+					inSection = string.Equals(text.Substring(1, text.Length - 2).Trim(), section, StringComparison.OrdinalIgnoreCase);
+					if (inSection)
+					{
+						insertAt = i + 1;
+					}
+				}
+				else if (inSection)
+				{
+					int equals = text.IndexOf('=');
+					if (equals > 0 && string.Equals(text.Substring(0, equals).Trim(), key, StringComparison.OrdinalIgnoreCase))
+					{
+						lines[i] = entry;
+						written = true;
+					}
+					else if (text.Length > 0)
+					{
+						insertAt = i + 1;
+					}
+				}
+			}
+			if (!written)
+			{
+				if (insertAt < 0)
+				{
+					lines.Add("[" + section + "]");
+					lines.Add(entry);
+				}
+				else
+				{
+					lines.Insert(insertAt, entry);
+				}
+			}
+			File.WriteAllLines(FileName, lines);
+			return true;
+		}
+		catch (IOException)
+		{
+			return false;
+		}
+		catch (UnauthorizedAccessException)
+		{
+			return false;
+		}
+	}
+}
