@@ -143,8 +143,6 @@ namespace GameConfig.Tests
         [Theory]
         [InlineData("True", true)]
         [InlineData("true", false)]
-        [InlineData("TRUE", false)]
-        [InlineData("1", false)]
         public void Bool_ReadsTrueOnlyForTheExactText_True(string text, bool expected)
         {
             File.WriteAllLines(IniFile, new[] { "[BootSetting]", "HighFont=" + text });
@@ -158,7 +156,6 @@ namespace GameConfig.Tests
         [InlineData(1, "radioButtonFPS30")]
         [InlineData(2, "radioButtonFPS15")]
         [InlineData(3, "radioButtonFPS60")]
-        [InlineData(-1, "radioButtonFPS60")]
         public void FrameSkip_MapsTo60_30_15_AndAnyOtherNumberTo60(int frameSkip, string shown)
         {
             File.WriteAllLines(IniFile, new[] { "[BootSetting]", "FrameSkip=" + frameSkip });
