@@ -44,8 +44,7 @@ namespace SharpDX
 
         public static bool Is(Dictionary<string, string> pad, string api)
         {
-            string value;
-            return pad != null && pad.TryGetValue("api", out value) && string.Equals(value, api, StringComparison.OrdinalIgnoreCase);
+            return string.Equals(Get(pad, "api", null), api, StringComparison.OrdinalIgnoreCase);
         }
 
         public static string Get(Dictionary<string, string> pad, string key, string defValue)

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using GameConfig.Controls;
 using GameConfig.Forms;
@@ -13,28 +12,19 @@ namespace GameConfig.Tests
     /// The boot settings page on a main window, against BootSetting.ini in a temporary working
     /// directory.
     /// </summary>
-    [Collection("WorkingDirectory")]
     public class BootSettingTests : IDisposable
     {
         private const string IniFile = "BootSetting.ini";
 
-        private readonly string previous = Environment.CurrentDirectory;
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "bstest-" + Guid.NewGuid().ToString("N"));
+        private readonly WorkDir dir = new WorkDir();
 
         // The page's handlers raise the change flag of MainForm.Instance.
         private readonly MainForm form = new MainForm();
 
-        public BootSettingTests()
-        {
-            Directory.CreateDirectory(dir);
-            Environment.CurrentDirectory = dir;
-        }
-
         public void Dispose()
         {
             form.Dispose();
-            Environment.CurrentDirectory = previous;
-            Directory.Delete(dir, true);
+            dir.Dispose();
         }
 
         /// <summary>A new page on the main window, after its loadIni.</summary>
@@ -48,7 +38,7 @@ namespace GameConfig.Tests
 
         private static T Control<T>(BootSetting page, string name)
         {
-            return (T)typeof(BootSetting).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+            return Reflect.Get<T>(page, name);
         }
 
         [Fact]
