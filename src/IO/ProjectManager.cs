@@ -139,6 +139,7 @@ namespace GameConfig.IO
 
                     m_watcher.Changed += new FileSystemEventHandler(Watcher_Changed);
                     m_watcher.Renamed += new RenamedEventHandler(Watcher_Renamed);
+                    m_watcher.Deleted += new FileSystemEventHandler(Watcher_Changed);
 
                     m_watcher.EnableRaisingEvents = true;
                 }
@@ -156,6 +157,7 @@ namespace GameConfig.IO
                 m_watcher.EnableRaisingEvents = false;
                 m_watcher.Changed -= new FileSystemEventHandler(Watcher_Changed);
                 m_watcher.Renamed -= new RenamedEventHandler(Watcher_Renamed);
+                m_watcher.Deleted -= new FileSystemEventHandler(Watcher_Changed);
                 m_watcher.Dispose();
                 m_watcher = null;
             }
@@ -642,14 +644,15 @@ namespace GameConfig.IO
                 if (mbr == MessageBoxResult.Yes)
                 {
                     //! Need to handle the Yes event so that saving can occur.
-                    return this.Save();
+                    this.Save();
                 }
 
                 this.CurrentProject = null;
 
                 DestroyFileWatcher();
             }
-            else if (mbr != MessageBoxResult.Cancel)
+
+            if (mbr != MessageBoxResult.Cancel)
             {
                 //! Do all of the resets.
                 this.ResetForNewProject();
