@@ -16,24 +16,10 @@ internal static class Module1
 		{
 			return defValue;
 		}
-		bool inSection = false;
-		foreach (string line in File.ReadAllLines(FileName))
-		{
-			string text = line.Trim();
-			if (text.StartsWith("[") && text.EndsWith("]"))
-			{
-				inSection = string.Equals(text.Substring(1, text.Length - 2).Trim(), section, StringComparison.OrdinalIgnoreCase);
-			}
-			else if (inSection)
-			{
-				int equals = text.IndexOf('=');
-				if (equals > 0 && string.Equals(text.Substring(0, equals).Trim(), key, StringComparison.OrdinalIgnoreCase))
-				{
-					return text.Substring(equals + 1).Trim();
-				}
-			}
-		}
-		return defValue;
+		List<string> lines = new List<string>(File.ReadAllLines(FileName));
+		int insertAt;
+		int index = Find(lines, section, key, out insertAt);
+		return index < 0 ? defValue : lines[index].Substring(lines[index].IndexOf('=') + 1).Trim();
 	}
 
 	// The value of key in section as a number, or defValue when it is missing or no number.
@@ -51,46 +37,20 @@ internal static class Module1
 		{
 			List<string> lines = File.Exists(FileName) ? new List<string>(File.ReadAllLines(FileName)) : new List<string>();
 			string entry = key + "=" + value;
-			bool inSection = false;
-			bool written = false;
-			// Where a new key goes: after the last non-blank line of the section, once it is found.
-			int insertAt = -1;
-			for (int i = 0; i < lines.Count && !written; i++)
+			int insertAt;
+			int index = Find(lines, section, key, out insertAt);
+			if (index >= 0)
 			{
-				string text = lines[i].Trim();
-				if (text.StartsWith("[") && text.EndsWith("]"))
-				{
-					inSection = string.Equals(text.Substring(1, text.Length - 2).Trim(), section, StringComparison.OrdinalIgnoreCase);
-					if (inSection)
-					{
-						insertAt = i + 1;
-					}
-				}
-				else if (inSection)
-				{
-					int equals = text.IndexOf('=');
-					if (equals > 0 && string.Equals(text.Substring(0, equals).Trim(), key, StringComparison.OrdinalIgnoreCase))
-					{
-						lines[i] = entry;
-						written = true;
-					}
-					else if (text.Length > 0)
-					{
-						insertAt = i + 1;
-					}
-				}
+				lines[index] = entry;
 			}
-			if (!written)
+			else if (insertAt < 0)
 			{
-				if (insertAt < 0)
-				{
-					lines.Add("[" + section + "]");
-					lines.Add(entry);
-				}
-				else
-				{
-					lines.Insert(insertAt, entry);
-				}
+				lines.Add("[" + section + "]");
+				lines.Add(entry);
+			}
+			else
+			{
+				lines.Insert(insertAt, entry);
 			}
 			File.WriteAllLines(FileName, lines);
 			return true;
@@ -103,5 +63,38 @@ internal static class Module1
 		{
 			return false;
 		}
+	}
+
+	// The index of the first line of key in section, or -1. insertAt is where a new key goes: after
+	// the last non-blank line of the section, or -1 when there is no such section.
+	private static int Find(List<string> lines, string section, string key, out int insertAt)
+	{
+		bool inSection = false;
+		insertAt = -1;
+		for (int i = 0; i < lines.Count; i++)
+		{
+			string text = lines[i].Trim();
+			if (text.StartsWith("[") && text.EndsWith("]"))
+			{
+				inSection = string.Equals(text.Substring(1, text.Length - 2).Trim(), section, StringComparison.OrdinalIgnoreCase);
+				if (inSection)
+				{
+					insertAt = i + 1;
+				}
+			}
+			else if (inSection)
+			{
+				int equals = text.IndexOf('=');
+				if (equals > 0 && string.Equals(text.Substring(0, equals).Trim(), key, StringComparison.OrdinalIgnoreCase))
+				{
+					return i;
+				}
+				if (text.Length > 0)
+				{
+					insertAt = i + 1;
+				}
+			}
+		}
+		return -1;
 	}
 }
