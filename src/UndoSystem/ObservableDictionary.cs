@@ -32,9 +32,8 @@ namespace GameConfig.UndoSystem
                     break;
                 }
             }
-            // When no value matches, index stays -1 and ElementAt throws
-            // ArgumentOutOfRangeException.
-            return m_internalDictionary.Keys.ElementAt(index);
+            // When no value matches, index stays -1 and the default key is returned.
+            return index < 0 ? default(TKey) : m_internalDictionary.Keys.ElementAt(index);
         }
 
         #region IDictionary<TKey,TValue> Members
@@ -107,8 +106,8 @@ namespace GameConfig.UndoSystem
             }
             set
             {
-                // The indexer set adds or replaces without raising CollectionChanged.
                 m_internalDictionary[key] = value;
+                NotifyCollectionChanged();
             }
         }
 
@@ -178,9 +177,8 @@ namespace GameConfig.UndoSystem
         /// </summary>
         public bool Remove(KeyValuePair<TKey, TValue> item)
         {
-            // Only the key is compared, so a pair whose value differs from the stored one is still
-            // removed.
-            bool result = m_internalDictionary.Remove(item.Key);
+            // Both key and value must match, as for any collection of pairs.
+            bool result = ((ICollection<KeyValuePair<TKey, TValue>>)m_internalDictionary).Remove(item);
 
             if (result)
             {

@@ -8,7 +8,9 @@ namespace GameConfig.UndoSystem
         /// <summary>
         /// Net changes since the last save or reset: Do and Redo add one, Undo subtracts one. It
         /// can go negative. For example, saving after two edits and then undoing one gives -1,
-        /// which still counts as unsaved. Undoing back to the saved point returns it to 0.
+        /// which still counts as unsaved. Undoing back to the saved point returns it to 0. A new
+        /// change made below the saved point drops that point with the redo history, so the
+        /// counter is then set where no undo or redo can bring it back to 0.
         /// </summary>
         private int m_changeStateCounter;
         private Stack<ICommand> m_undoStack;
@@ -69,6 +71,8 @@ namespace GameConfig.UndoSystem
 
         public void Do(ICommand command)
         {
+            if (this.m_changeStateCounter < 0)
+                this.m_changeStateCounter = this.m_undoStack.Count + 1;
             this.m_changeStateCounter++;
 
             this.m_undoStack.Push(command);

@@ -8,7 +8,8 @@ namespace GameConfig.View
     {
         /// <summary>
         /// Selects the row for the given item, focuses the cell at the column index and starts
-        /// editing it. Nothing happens if no row container has been generated for the item.
+        /// editing it. Nothing happens if no row container, or no cells presenter, has been
+        /// generated for the item.
         /// </summary>
         public static void EditCell(this DataGrid grid, object context, int column)
         {
@@ -20,16 +21,17 @@ namespace GameConfig.View
                 DataGridCellsPresenter presenter =
                     targetRow.FindVisualChildren<DataGridCellsPresenter>().FirstOrDefault();
 
-                // A virtualized row may not have its cells presenter yet, and scrolling the row
-                // into view generates it.
+                // A virtualized row may not have its cells presenter yet; scrolling the row into
+                // view and running the layout generates it.
                 if (presenter == null)
                 {
                     grid.ScrollIntoView(context, grid.Columns[column]);
+                    grid.UpdateLayout();
 
                     presenter = targetRow.FindVisualChildren<DataGridCellsPresenter>().FirstOrDefault();
                 }
 
-                DataGridCell cell = (DataGridCell) presenter.ItemContainerGenerator.ContainerFromIndex(column);
+                DataGridCell cell = presenter == null ? null : (DataGridCell) presenter.ItemContainerGenerator.ContainerFromIndex(column);
 
                 if (cell != null)
                 {

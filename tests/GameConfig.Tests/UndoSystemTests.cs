@@ -67,6 +67,13 @@ namespace GameConfig.Tests
             undo.Redo();
             Assert.Equal("3", model.Id);
             Assert.False(undo.UserShouldSave);
+
+            // A different edit made after undoing past the save leaves the saved text behind.
+            undo.Undo();
+            undo.Do(new TargetSetPropertyCommand<Input, string>(model, "4", "2", "Id"));
+            Assert.True(undo.UserShouldSave);
+            undo.Undo();
+            Assert.True(undo.UserShouldSave);
         }
 
         [Fact]
@@ -168,6 +175,19 @@ namespace GameConfig.Tests
 
             Assert.Empty(model.RankingColumns);
             Assert.Empty(vm.RankingColumns);
+        }
+
+        [Fact]
+        public void ObservableDictionary_IndexerSet_RaisesCollectionChanged()
+        {
+            ObservableDictionary<string, string> dictionary = new ObservableDictionary<string, string>();
+            int raised = 0;
+            dictionary.CollectionChanged += (s, e) => raised++;
+
+            dictionary["a"] = "1";
+            dictionary["a"] = "2";
+
+            Assert.Equal(2, raised);
         }
 
         /// <summary>

@@ -27,7 +27,8 @@ namespace GameConfig.View.Windows
 				return;
 			}
 			
-			string com = CommandTextBox.Text.Replace("$(FileName)", App.ProjectManager.ProjectPath);
+			// The path is quoted, so a path with spaces reaches the tool as one argument.
+			string com = CommandTextBox.Text.Replace("$(FileName)", "\"" + App.ProjectManager.ProjectPath + "\"");
             string[] split = com.Split(' ');
             // At least one space is needed. The first token is the program and everything after
             // the first space is the arguments, e.g. "tool.exe -p x" gives file "tool.exe" and
