@@ -119,6 +119,9 @@ namespace GameConfig.IO
         /// <param name="inputPath">The full filepath to monitor for changes.</param>
         private void CreateFileWatcher(String inputPath)
         {
+            // A watcher left from the previous path is released first, so only one raises events.
+            DestroyFileWatcher();
+
             if (inputPath != null)
             {
                 String tmp = inputPath.Split('\\').LastOrDefault();
@@ -219,9 +222,10 @@ namespace GameConfig.IO
                         this.SaveAs();
                     }
 
+                    // A watcher here was made by SaveAs for the new location, and it watches that file.
                     if (m_watcher != null)
                     {
-                        m_watcher.EnableRaisingEvents = false;
+                        m_watcher.EnableRaisingEvents = true;
                     }
                 }
             }
@@ -300,6 +304,13 @@ namespace GameConfig.IO
 
                     if (mbr == MessageBoxResult.Yes)
                     {
+                        // A file still being written or malformed is reported and left; the
+                        // project, its history and the watcher stay, so a later write asks again.
+                        if (!ValidationPass(e.FullPath))
+                        {
+                            return;
+                        }
+
                         //! Perform all of the appropriate resets.
                         ResetForNewProject();
 
@@ -341,11 +352,12 @@ namespace GameConfig.IO
         void EnactUndoManagerPropertyChangedPolicy(CallarelGameConfigurationViewModel project)
         {
             // A non-null project refreshes ProjectSource at once and subscribes to undo manager
-            // changes; null unsubscribes. Removal with a new delegate matches because delegates
+            // changes once, even when it replaces another project; null unsubscribes. Removal with a new delegate matches because delegates
             // compare by target and method.
             if (project != null)
             {
                 this.SerializeProjectSource();
+                App.UndoManager.PropertyChanged -= new PropertyChangedEventHandler(UndoManager_PropertyChanged);
                 App.UndoManager.PropertyChanged += new PropertyChangedEventHandler(UndoManager_PropertyChanged);
             }
             else
@@ -485,7 +497,10 @@ namespace GameConfig.IO
                     if (mbr == MessageBoxResult.Yes)
                     {
                         //! Need to handle the Yes event so that saving can occur.
-                        this.Save();
+                        if (this.Save() == false)
+                        {
+                            return false;
+                        }
                     }
 
                     this.CurrentProject = null;
@@ -593,16 +608,20 @@ namespace GameConfig.IO
                 if (mbr == MessageBoxResult.Yes)
                 {
                     //! Need to handle the Yes event so that saving can occur.
-                    this.Save();
+                    if (this.Save() == false)
+                    {
+                        return false;
+                    }
                 }
 
                 DestroyFileWatcher();
             }
 
             // Any result other than Cancel, including no prompt at all, clears the project and
-            // path and resets the undo history.
+            // path, releases the watcher and resets the undo history.
             if (mbr != MessageBoxResult.Cancel)
             {
+                DestroyFileWatcher();
                 this.CurrentProject = null;
                 this.ProjectPath = null;
 
@@ -644,7 +663,10 @@ namespace GameConfig.IO
                 if (mbr == MessageBoxResult.Yes)
                 {
                     //! Need to handle the Yes event so that saving can occur.
-                    this.Save();
+                    if (this.Save() == false)
+                    {
+                        return false;
+                    }
                 }
 
                 this.CurrentProject = null;
@@ -654,6 +676,9 @@ namespace GameConfig.IO
 
             if (mbr != MessageBoxResult.Cancel)
             {
+                // With no prompt the watcher of the previous file is still there.
+                DestroyFileWatcher();
+
                 //! Do all of the resets.
                 this.ResetForNewProject();
 
@@ -729,7 +754,7 @@ namespace GameConfig.IO
         public bool CancelWindowClosing()
         {
             // With no project loaded the window may close without a prompt. Yes or No lets it
-            // close, with Yes saving first; only Cancel keeps it open.
+            // close, with Yes saving first; Cancel, or a save that is not completed, keeps it open.
             if (this.CurrentProject != null)
             {
                 MessageBoxResult mbr = MessageBoxResult.None;
@@ -751,7 +776,10 @@ namespace GameConfig.IO
                     if (mbr == MessageBoxResult.Yes)
                     {
                         //! Need to handle the Yes event so that saving can occur.
-                        this.Save();
+                        if (this.Save() == false)
+                        {
+                            return true;
+                        }
                     }
 
                     return false;
