@@ -215,6 +215,8 @@ namespace GameConfig.ViewModel
                 m_type = (AggregationType)Enum.Parse(typeof(AggregationType), modelContext.Type);
                 if (modelContext.Type == AggregationType.Ratio.ToString())
                 {
+                    // Undo brings back the same list, which may still hold the earlier listener.
+                    CollectionChangedWeakEventManager.RemoveListener(modelContext.ColumnInput, this);
                     CollectionChangedWeakEventManager.AddListener(modelContext.ColumnInput, this);
                     m_columnInput = new ObservableCollection<ColumnInputViewModel>();
                     foreach (var item in modelContext.ColumnInput)

@@ -27,8 +27,9 @@ namespace GameConfig.ViewModel
 
             LeaderboardsConfigurationViewModel viewModel = ParentOfType[typeof(LeaderboardsConfigurationViewModel).Name] as LeaderboardsConfigurationViewModel;
             // Any add, remove or move of a category rebuilds the toggles, so the list always
-            // mirrors the configuration's category order.
-            viewModel.Categories.CollectionChanged += Categories_CollectionChanged;
+            // mirrors the configuration's category order. The weak listener lets a discarded
+            // permutation view model go.
+            CollectionChangedWeakEventManager.AddListener(viewModel.Categories, this);
 
             m_value = categoryPermutation.Value;
 
@@ -183,6 +184,11 @@ namespace GameConfig.ViewModel
 
         public override bool ReceiveWeakEvent(Type managerType, object sender, EventArgs e)
         {
+            if (managerType == typeof(CollectionChangedWeakEventManager))
+            {
+                Categories_CollectionChanged(sender, e as NotifyCollectionChangedEventArgs);
+                return true;
+            }
             string propertyName = (e as PropertyChangedEventArgs).PropertyName;
             switch (propertyName)
             {

@@ -168,8 +168,8 @@ namespace GameConfig.ViewModel
         }
 
         /// <summary>
-        /// Returns one more than the largest numeric column id. Ids that do not parse are ignored.
-        /// For example, ids "1", "4" and "x" give 5, and no columns gives 1.
+        /// Returns one more than the largest numeric column id, and at least 1. Ids that do not
+        /// parse are ignored. For example, ids "1", "4" and "x" give 5, and no columns gives 1.
         /// </summary>
         private int GetNextColumnId()
         {
@@ -178,9 +178,8 @@ namespace GameConfig.ViewModel
                 return 1;
             }
 
-            // If no id parses, maxIndex stays at int.MinValue, and the result is int.MinValue + 1,
-            // not 1.
-            int maxIndex = int.MinValue;
+            // If no id parses, maxIndex stays at 0 and the result is 1.
+            int maxIndex = 0;
             foreach (ColumnViewModel column in this.Columns)
             {
                 int temp;

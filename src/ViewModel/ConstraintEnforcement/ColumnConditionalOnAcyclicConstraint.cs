@@ -1,4 +1,5 @@
 using GameConfig.ViewModel.ConstraintResolution;
+using System.Collections.Generic;
 using System.ComponentModel;
 namespace GameConfig.ViewModel.ConstraintEnforcement
 {
@@ -52,9 +53,11 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
                 string pattern = m_targetVM.Id;
                 // This follows ConditionalOnColumnRef from column to column. Reaching this
                 // column's id again means a cycle, for example A -> B -> A. The walk ends at a
-                // column with no Aggregation or no reference.
+                // column with no Aggregation or no reference, or at an id it has already passed,
+                // which is a cycle among other columns, for example A -> B -> C -> B.
                 ColumnViewModel t = m_targetVM;
-                while (t.Aggregation != null && t.Aggregation.ConditionalOnColumnRef != null)
+                HashSet<string> visited = new HashSet<string>();
+                while (t.Aggregation != null && t.Aggregation.ConditionalOnColumnRef != null && visited.Add(t.Id))
                 {
                     t = t.Aggregation.ConditionalOnColumnRef;
                     if (t.Id == pattern)

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 
@@ -18,6 +19,7 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
         private ColumnViewModel m_targetVM;
         private AggregationType m_cachedType;
         private LeaderboardViewModel m_parentVM;
+        private HashSet<ColumnViewModel> m_visited = new HashSet<ColumnViewModel>();
         #endregion
 
         #region Constructor
@@ -73,6 +75,10 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
             }
             else if (TargetVM.Aggregation.Type != AggregationType.Ratio)
             {
+                // The inputs of the ratio being left are unhooked, so they no longer re-check.
+                if (TargetVM.Aggregation.ColumnInput != null)
+                    foreach (ColumnInputViewModel input in TargetVM.Aggregation.ColumnInput)
+                        input.PropertyChanged -= ColumnInput_PropertyChanged;
                 //only if type changes
                 CachedType = TargetVM.Aggregation.Type;
             }
@@ -107,9 +113,10 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
         public override void DetectViolations()
         {
 
-            // The empty string marks that no starting column is chosen yet; DetectViolations_Aux
-            // fills it with the first visited Id.
+            // DetectViolations_Aux fills this with the first visited Id; until then nothing is
+            // compared with it, so an empty Id is no cycle.
             string first = string.Empty;
+            m_visited.Clear();
 
 
             if (TargetVM.Aggregation.Type == AggregationType.Ratio)
@@ -119,12 +126,10 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
                 {
                     if (DetectViolations_Aux(TargetVM, ref first))
                     {
-                        // Ensure dont overwrite another state, if not, then this is the lowest priority constraint
-                        if (this.State != ConstraintState.Error)
-                        {
-                            Message = "Column Input Circular Reference Detected";
-                            State = ConstraintState.Warning;
-                        }
+                        // Both inputs are present, so an Error for missing inputs from an earlier
+                        // check no longer holds and is replaced.
+                        Message = "Column Input Circular Reference Detected";
+                        State = ConstraintState.Warning;
                     }
                     else
                     {
@@ -143,6 +148,11 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
                 }
 
             }
+            else
+            {
+                Message = string.Empty;
+                State = ConstraintState.Valid;
+            }
         }
 
 
@@ -154,15 +164,19 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
             {
                 // Reaching the starting Id again along the input chain means a cycle through the
                 // target column.
-                if (targetVM.Id == first)
+                if (m_visited.Count > 0 && targetVM.Id == first)
                 {
                     // Reached the starting column again: circular reference
                     return true;
                 }
+                // A column met again holds no path back to the start, as its inputs were searched
+                // already; stopping there also ends a cycle among other columns, e.g. B -> C -> B.
+                if (!m_visited.Add(targetVM))
+                {
+                    return false;
+                }
 
-
-
-                if (first == string.Empty)
+                if (m_visited.Count == 1)
                 {
                     first = targetVM.Id;
                 }

@@ -10,7 +10,7 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
 {
     /// <summary>
     /// Warns when a leaderboard has no ranking columns or lists the same ColumnId twice. The check
-    /// re-runs whenever a watched property changes.
+    /// re-runs whenever the list or a watched property changes.
     /// </summary>
     public class LeaderboardIsRankingColumnDefinedConstraint : Constraint, IWeakEventListener
     {
@@ -28,7 +28,7 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
 
             foreach (var rankingColumn in m_targetVM.RankingColumns)
             {
-                PropertyChangedEventManager.AddListener(rankingColumn, this, "IsRankingColumn");
+                PropertyChangedEventManager.AddListener(rankingColumn, this, "ColumnId");
             }
 
             DetectViolations();
@@ -53,12 +53,13 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
 
                 if (args.Action == NotifyCollectionChangedAction.Add)
                 {
-                    // A collection change subscribes only the first new item and does not re-run
-                    // the check by itself.
-                    var cvm = args.NewItems[0] as ColumnViewModel;
+                    // A collection change subscribes only the first new item.
+                    var cvm = args.NewItems[0] as ColumnInputViewModel;
 
-                    PropertyChangedEventManager.AddListener(cvm, this, "RankingColumns");
+                    PropertyChangedEventManager.AddListener(cvm, this, "ColumnId");
                 }
+                // Any add or remove can make or clear a duplicate, or empty the list.
+                DetectViolations();
             }
             else if (e is PropertyChangedEventArgs)
             {
