@@ -13,8 +13,9 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
         }
 
         /// <summary>
-        /// Starts out Valid and switches to Error only when Enum.Parse rejects the stored string. A
-        /// null model context leaves the constraint Valid.
+        /// Starts out Valid and switches to Error only when the stored string names no
+        /// LeaderboardResetType: Enum.Parse rejects it, or it is number text. A null model context
+        /// leaves the constraint Valid.
         /// </summary>
         public override void DetectViolations()
         {
@@ -28,6 +29,8 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
                 try
                 {
                     LeaderboardResetType typeConversionTest = (LeaderboardResetType)Enum.Parse(typeof(LeaderboardResetType), target.ResetType);
+                    if (!Enum.IsDefined(typeof(LeaderboardResetType), target.ResetType))
+                        throw new ArgumentException(target.ResetType);
                 }
                 catch (Exception)
                 {
