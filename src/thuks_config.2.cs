@@ -1434,7 +1434,7 @@ namespace GameConfig
                     bw.Write(int.Parse(this.keyConfigs[i].Text));
                 }
                 bw.Write(int.Parse(this.pad_play.Text));
-                string name = (string)this.pad_list.Items[0];
+                string name = (string)this.pad_list.Items[this.pad_list.SelectedIndex];
                 bw.Write(name.Length);
                 bw.Write(name);
             }
@@ -1635,7 +1635,8 @@ namespace GameConfig
                 if (this.pushMoveCounts == 0)
                 {
                     // The thresholds are 20000 from centre. Y below 12767 gives code 100 and Y
-                    // above 52767 gives 101. X below 12767 gives 102 and X above 52767 gives 103.
+                    // above 52767 gives 101. X below 12767 gives 102 and X above 52767 gives 103,
+                    // when Y gives neither, so a diagonal push assigns one code.
                     if ((state.Y < (32767 - 20000)))
                     {
                         string backupText = changeKey(target, 100);
@@ -1650,8 +1651,7 @@ namespace GameConfig
                         this.pushMoveCounts++;
                         nextButton(target);
                     }
-
-                    if ((state.X < (32767 - 20000)))
+                    else if ((state.X < (32767 - 20000)))
                     {
                         string backupText = changeKey(target, 102);
                         setText(target, backupText);
@@ -1867,7 +1867,7 @@ namespace GameConfig
                 {
                     // Either stick counts, on its −32768 to 32767 range. Y below −20000 gives 100
                     // and Y above 20000 gives 101. X below −20000 gives 102 and X above 20000
-                    // gives 103.
+                    // gives 103, when Y gives neither, so a diagonal push assigns one code.
                     if ((state.Gamepad.LeftThumbY < -20000)
                         || (state.Gamepad.RightThumbY < -20000))
                     {
@@ -1884,8 +1884,7 @@ namespace GameConfig
                         this.pushMoveCounts++;
                         nextButton(target);
                     }
-
-                    if ((state.Gamepad.LeftThumbX < -20000)
+                    else if ((state.Gamepad.LeftThumbX < -20000)
                         || (state.Gamepad.RightThumbX < -20000))
                     {
                         string backupText = changeKey(target, 102);

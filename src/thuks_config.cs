@@ -134,12 +134,13 @@ namespace GameConfig
             // バージョンチェック
             UpdateChecker updateChecker = new UpdateChecker();
             // When checkVersion returns true, the download page opens and the app is asked to
-            // close.
+            // close, without loading the config or opening a pad.
             if (updateChecker.checkVersion())
             {
                 // 新バージョン有
                 System.Diagnostics.Process.Start("http://game.example/th_PMM/download/index.html");
                 Application.Exit();
+                return;
             }
 
             loadConfigFile();
