@@ -20,7 +20,7 @@ namespace GameConfig.Tests
 
         public ConstraintTests()
         {
-            SetField(board, "m_columns", new ObservableCollection<ColumnViewModel>());
+            Reflect.Set(board, "m_columns", new ObservableCollection<ColumnViewModel>());
         }
 
         /// <summary>
@@ -45,17 +45,17 @@ namespace GameConfig.Tests
         private ColumnViewModel AddColumn(string id, AggregationType type, params string[] inputIds)
         {
             ColumnViewModel column = Make<ColumnViewModel>(board);
-            SetField(column, "m_id", id);
+            Reflect.Set(column, "m_id", id);
             AggregationViewModel aggregation = Make<AggregationViewModel>(column);
-            SetField(aggregation, "m_type", type);
+            Reflect.Set(aggregation, "m_type", type);
             ObservableCollection<ColumnInputViewModel> inputs = new ObservableCollection<ColumnInputViewModel>();
             foreach (string inputId in inputIds)
             {
                 ColumnInputViewModel input = Make<ColumnInputViewModel>(aggregation);
-                SetField(input, "m_columnId", inputId);
+                Reflect.Set(input, "m_columnId", inputId);
                 inputs.Add(input);
             }
-            SetField(aggregation, "m_columnInput", inputs);
+            Reflect.Set(aggregation, "m_columnInput", inputs);
             column.Aggregation = aggregation;
             board.Columns.Add(column);
             return column;
@@ -67,11 +67,6 @@ namespace GameConfig.Tests
             vm.Parent = parent;
             typeof(ViewModelBase).GetField("m_climber", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(vm, new ViewModelClimber(vm));
             return vm;
-        }
-
-        private static void SetField(object target, string name, object value)
-        {
-            target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
         }
     }
 }

@@ -47,6 +47,11 @@ namespace GameConfig.Tests
             return (T)target.GetType().GetField(name, Any).GetValue(target);
         }
 
+        public static void Set(object target, string name, object value)
+        {
+            target.GetType().GetField(name, Any).SetValue(target, value);
+        }
+
         public static void SetStatic(Type type, string name, object value)
         {
             type.GetField(name, Any).SetValue(null, value);

@@ -161,10 +161,10 @@ namespace GameConfig.Tests
             LeaderboardViewModel vm = (LeaderboardViewModel)FormatterServices.GetUninitializedObject(typeof(LeaderboardViewModel));
             vm.ModelContext = model;
             typeof(ViewModelBase).GetField("m_status", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(vm, new ViewModelStatus());
-            SetField(vm, "m_columns", new ObservableCollection<ColumnViewModel>());
-            SetField(vm, "m_categoryPermutations", new ObservableCollection<CategoryPermutationViewModel>());
+            Reflect.Set(vm, "m_columns", new ObservableCollection<ColumnViewModel>());
+            Reflect.Set(vm, "m_categoryPermutations", new ObservableCollection<CategoryPermutationViewModel>());
             ColumnInputViewModel shown = (ColumnInputViewModel)FormatterServices.GetUninitializedObject(typeof(ColumnInputViewModel));
-            SetField(vm, "m_rankingColumns", new ObservableCollection<ColumnInputViewModel> { shown });
+            Reflect.Set(vm, "m_rankingColumns", new ObservableCollection<ColumnInputViewModel> { shown });
 
             // What the RankingColumns setter records when the first ranking column is chosen.
             ObservableCollection<ColumnInput> chosen = new ObservableCollection<ColumnInput> { new ColumnInput { ColumnId = "5", Ordinal = "0" } };
@@ -205,11 +205,6 @@ namespace GameConfig.Tests
             resolution.NewText = "A";
 
             Assert.Equal(new[] { "NewText" }, changed);
-        }
-
-        private static void SetField(object target, string name, object value)
-        {
-            target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
         }
     }
 }
