@@ -352,8 +352,8 @@ namespace GameConfig.IO
         void EnactUndoManagerPropertyChangedPolicy(CallarelGameConfigurationViewModel project)
         {
             // A non-null project refreshes ProjectSource at once and subscribes to undo manager
-            // changes once, even when it replaces another project; null unsubscribes. Removal with a new delegate matches because delegates
-            // compare by target and method.
+            // changes once, even when it replaces another project; null unsubscribes. Removal with
+            // a new delegate matches because delegates compare by target and method.
             if (project != null)
             {
                 this.SerializeProjectSource();
@@ -613,8 +613,6 @@ namespace GameConfig.IO
                         return false;
                     }
                 }
-
-                DestroyFileWatcher();
             }
 
             // Any result other than Cancel, including no prompt at all, clears the project and
@@ -670,13 +668,11 @@ namespace GameConfig.IO
                 }
 
                 this.CurrentProject = null;
-
-                DestroyFileWatcher();
             }
 
             if (mbr != MessageBoxResult.Cancel)
             {
-                // With no prompt the watcher of the previous file is still there.
+                // With or without a prompt, the watcher of the previous file is released.
                 DestroyFileWatcher();
 
                 //! Do all of the resets.
