@@ -658,7 +658,6 @@ namespace GameConfig
         /// </summary>
         private void pad_list_SelectedIndexChangedByDirectInput()
         {
-            int index = 0;
             string name = (string)this.pad_list.Items[this.pad_list.SelectedIndex];
             // DirectInput列挙
             foreach (var device in this.directInput.GetDevices(DeviceType.Joystick, DeviceEnumerationFlags.AttachedOnly))
@@ -670,7 +669,6 @@ namespace GameConfig
                     // DirectInputコントローラー生成
                     this.joystick = new Joystick(this.directInput, device.InstanceGuid);
                 }
-                index++;
             }
         }
 
@@ -900,7 +898,6 @@ namespace GameConfig
                 new Controller(UserIndex.Four)};
 
             // デバイス列挙
-            int index = 0;
             string name = (string)this.pad_list.Items[this.pad_list.SelectedIndex];
             foreach (var pad in controller)
             {
@@ -908,7 +905,6 @@ namespace GameConfig
                 {
                     this.controller = pad;
                 }
-                index++;
             }
         }
 

@@ -208,7 +208,7 @@ namespace GameConfig
             this.save_startbutton.TabIndex = 4;
             this.save_startbutton.Text = "保存してゲームを起動";
             this.save_startbutton.UseVisualStyleBackColor = true;
-            this.save_startbutton.Click += new System.EventHandler(this.save_start_button);
+            this.save_startbutton.Click += new System.EventHandler(this.save_startbutton_Click);
             // 
             // title_logo
             // 

@@ -113,11 +113,10 @@ namespace GameConfig
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void save_start_button(object sender, EventArgs e)
+        private void save_startbutton_Click(object sender, EventArgs e)
         {
             //保存してゲームを起動
             saveConfigFile();
-            string[] args = Environment.GetCommandLineArgs();
             // Settings are written first so the game started here reads the new files. The game is
             // looked up in the current working directory.
             System.Diagnostics.Process.Start(@"./th_PMM.exe", "NO_START_CONFIG");

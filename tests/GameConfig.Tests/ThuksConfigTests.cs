@@ -167,7 +167,7 @@ namespace GameConfig.Tests
                 WithWindow(dir, null, form =>
                 {
                     Control<CheckBox>(form, "start_check").Checked = false;
-                    Reflect.Call(form, "save_start_button", null, EventArgs.Empty);
+                    Reflect.Call(form, "save_startbutton_Click", null, EventArgs.Empty);
                 });
 
                 Assert.True(Reflect.PumpUntil(() => File.Exists(dir.File("th_PMM.log")) && new FileInfo(dir.File("th_PMM.log")).Length > 0));
