@@ -10,7 +10,7 @@ internal static class Module1
 	private const string FileName = "BootSetting.ini";
 
 	// The value of key in section, or defValue when the file, the section or the key is missing.
-	public static string oa(string section, string key, string defValue)
+	public static string ReadString(string section, string key, string defValue)
 	{
 		if (!File.Exists(FileName))
 		{
@@ -23,15 +23,15 @@ internal static class Module1
 	}
 
 	// The value of key in section as a number, or defValue when it is missing or no number.
-	public static int ob(string section, string key, int defValue)
+	public static int ReadInt(string section, string key, int defValue)
 	{
 		int value;
-		return int.TryParse(oa(section, key, null), out value) ? value : defValue;
+		return int.TryParse(ReadString(section, key, null), out value) ? value : defValue;
 	}
 
 	// Sets key in section to value, making the file, the section or the key as needed and keeping
 	// every other line; false when the file cannot be read or written.
-	public static bool oc(string section, string key, string value)
+	public static bool WriteString(string section, string key, string value)
 	{
 		try
 		{

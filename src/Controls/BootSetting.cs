@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Runtime.InteropServices;
 
 using GameConfig.Forms;
 
@@ -268,7 +267,7 @@ namespace GameConfig.Controls
             this.textBoxPlayerName.Name = "textBoxPlayerName";
             this.textBoxPlayerName.Size = new System.Drawing.Size(374, 19);
             this.textBoxPlayerName.TabIndex = 0;
-            this.textBoxPlayerName.TextChanged += new System.EventHandler(this.textBoxPlayerName_CheckChanged);
+            this.textBoxPlayerName.TextChanged += new System.EventHandler(this.textBoxPlayerName_TextChanged);
             // 
             // groupScreenSaverCancel
             // 
@@ -445,7 +444,6 @@ namespace GameConfig.Controls
         //--------------------------------------------
         //  設定ファイルへ設定データ書き込み
         //--------------------------------------------
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool saveIni()
         {
             //グラフィック(窓)
@@ -595,7 +593,7 @@ namespace GameConfig.Controls
 
         }
 
-        private void textBoxPlayerName_CheckChanged(object sender, EventArgs e)
+        private void textBoxPlayerName_TextChanged(object sender, EventArgs e)
         {
             GameConfig.Forms.MainForm.Instance.GameSettingChanged = true;
         }
