@@ -145,7 +145,7 @@ namespace GameConfig.View
                 // Stays highlighted until CheckComboBoxItem_PreviewMouseUp clears it.
                 SetCheckComboBoxItemIsHighlighted(comboBoxItem, true);
 
-                var checkBox = (CheckBox)(from input in VisualUtility.FindVisualChildren<CheckBox>(comboBoxItem) select input).FirstOrDefault();
+                var checkBox = (from input in VisualUtility.FindVisualChildren<CheckBox>(comboBoxItem) select input).FirstOrDefault();
                 // Non-null when the press landed inside a CheckBox. That press is left to the
                 // CheckBox itself, so it is not forwarded a second time.
                 var checkBoxParent = VisualUtility.GetVisualParent<CheckBox>(e.OriginalSource);

@@ -156,7 +156,7 @@ namespace GameConfig.View
                         break;
                 }
                 
-                LeaderboardViewModel currentLeaderboard = (sender as ComboBox).DataContext as LeaderboardViewModel;
+                LeaderboardViewModel currentLeaderboard = comboBox.DataContext as LeaderboardViewModel;
                 LeaderboardViewModel parentVM = currentLeaderboard.ParentOfType["LeaderboardViewModel"] as LeaderboardViewModel;
 
 

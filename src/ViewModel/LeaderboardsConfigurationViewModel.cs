@@ -204,7 +204,7 @@ namespace GameConfig.ViewModel
                 }
 
                 int currentId;
-                bool success = int.TryParse(endNumbers.ToString(), out currentId);
+                bool success = int.TryParse(endNumbers, out currentId);
                 if (success && currentId > nextId)
                 {
                     nextId = currentId;

@@ -96,7 +96,7 @@ namespace GameConfig.View.UserControls
         {
             if (e.Action == NotifyCollectionChangedAction.Add)
             {
-                var item = e.NewItems[0] as object;
+                var item = e.NewItems[0];
 
                 // The grid is picked by the sender's collection type. Any other collection,
                 // including one this control did not subscribe to, goes to the permutations grid.
