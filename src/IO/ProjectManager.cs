@@ -199,7 +199,7 @@ namespace GameConfig.IO
                     // The listing of the project file's directory is discarded; the call only
                     // probes whether the project location is still reachable. Only
                     // DirectoryNotFoundException is treated as loss of the location.
-                    String[] files = Directory.GetFiles(Path.GetDirectoryName(this.ProjectPath));
+                    Directory.GetFiles(Path.GetDirectoryName(this.ProjectPath));
                 }
                 catch (DirectoryNotFoundException)
                 {

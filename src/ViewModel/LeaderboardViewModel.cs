@@ -156,15 +156,13 @@ namespace GameConfig.ViewModel
 
         public static Model.Leaderboard ConstructModelContext()
         {
-            Model.Leaderboard newTarget = new Model.Leaderboard
+            return new Model.Leaderboard
             {
                 CategoryPermutations = new ObservableCollection<Model.CategoryPermutation>(),
                 Columns = new ObservableCollection<Model.Column>(),
 				RankingColumns = new ObservableCollection<Model.ColumnInput>(),
                 ResetType = LeaderboardResetType.Never.ToString()
             };
-
-            return newTarget;
         }
 
         /// <summary>

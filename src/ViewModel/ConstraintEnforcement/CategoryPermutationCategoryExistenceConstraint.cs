@@ -35,17 +35,15 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
             Message = string.Empty;
             State = ConstraintState.Valid;
 
-            var categoryPermutationVM = m_targetVM;
-
-            var lbcVM = categoryPermutationVM.ParentOfType["LeaderboardsConfigurationViewModel"] as LeaderboardsConfigurationViewModel;
+            var lbcVM = m_targetVM.ParentOfType["LeaderboardsConfigurationViewModel"] as LeaderboardsConfigurationViewModel;
 
             if (lbcVM != null)
             {
-                if ((!string.IsNullOrEmpty(categoryPermutationVM.Value)) )
+                if ((!string.IsNullOrEmpty(m_targetVM.Value)) )
                 {
                     // Split on commas without trimming: "A, B" yields "A" and " B", and " B" must
                     // match a category Name exactly.
-                    var categories = categoryPermutationVM.Value.Split(',');
+                    var categories = m_targetVM.Value.Split(',');
 
                     foreach (var catName in categories)
                     {
@@ -54,7 +52,7 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
                         {
                             // Every name is checked, but the message keeps only the last missing
                             // one.
-                            Message = @"Constraint Violation: [CategoryPermutation]. Permutation: [" + categoryPermutationVM.Value + "]. Missing Category: [" + catName + "].";
+                            Message = @"Constraint Violation: [CategoryPermutation]. Permutation: [" + m_targetVM.Value + "]. Missing Category: [" + catName + "].";
                             State = ConstraintState.Error;
                         }
                     }

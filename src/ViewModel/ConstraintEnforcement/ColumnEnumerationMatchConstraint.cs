@@ -29,7 +29,7 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
                     // The aggregation Type text must exactly match an AggregationType name,
                     // compared case-sensitively; a null, empty or unknown value makes the parse
                     // throw, and so does number text, which the parse alone would accept.
-                    var value = (AggregationType)Enum.Parse(typeof(AggregationType), column.Aggregation.Type);
+                    Enum.Parse(typeof(AggregationType), column.Aggregation.Type);
                     if (!Enum.IsDefined(typeof(AggregationType), column.Aggregation.Type))
                         throw new ArgumentException(column.Aggregation.Type);
                 }

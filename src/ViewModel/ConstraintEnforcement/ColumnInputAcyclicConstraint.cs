@@ -188,9 +188,7 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
                     {
                         // Depth-first over both inputs; the left chain is searched first and
                         // short-circuits on a hit.
-                        bool result = DetectViolations_Aux(targetVM.Aggregation.ColumnInput[0].ColumnRef, ref first) || DetectViolations_Aux(targetVM.Aggregation.ColumnInput[1].ColumnRef, ref first);
-
-                        return result;
+                        return DetectViolations_Aux(targetVM.Aggregation.ColumnInput[0].ColumnRef, ref first) || DetectViolations_Aux(targetVM.Aggregation.ColumnInput[1].ColumnRef, ref first);
                     }
                 }
             }

@@ -25,7 +25,7 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
                     // The DataType text must exactly match an InputDataType name (int, long or
                     // double), compared case-sensitively; a null, empty or unknown value makes the
                     // parse throw, and so does number text, which the parse alone would accept.
-                    var value = (InputDataType)Enum.Parse(typeof(InputDataType), input.DataType);
+                    Enum.Parse(typeof(InputDataType), input.DataType);
                     if (!Enum.IsDefined(typeof(InputDataType), input.DataType))
                         throw new ArgumentException(input.DataType);
                 }

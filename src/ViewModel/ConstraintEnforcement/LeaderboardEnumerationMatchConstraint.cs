@@ -28,7 +28,7 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
             {
                 try
                 {
-                    LeaderboardResetType typeConversionTest = (LeaderboardResetType)Enum.Parse(typeof(LeaderboardResetType), target.ResetType);
+                    Enum.Parse(typeof(LeaderboardResetType), target.ResetType);
                     if (!Enum.IsDefined(typeof(LeaderboardResetType), target.ResetType))
                         throw new ArgumentException(target.ResetType);
                 }
