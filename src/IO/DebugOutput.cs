@@ -41,11 +41,11 @@ namespace GameConfig.IO
 
         }
         
-        public void Append(string p)
+        public void Append(string text)
         {
             // Writes the field directly, bypassing the setter, so the change notice is raised
             // separately below. A null start concatenates as empty, so the first "x" gives "x\n".
-            m_outputString += p + "\n";
+            m_outputString += text + "\n";
             // Notifies on every append, even when already visible.
             IsOutputVisible = true;
             NotifyPropertyChanged("OutputString");

@@ -124,18 +124,18 @@ namespace GameConfig.IO
 
             if (inputPath != null)
             {
-                String tmp = inputPath.Split('\\').LastOrDefault();
+                String fileName = inputPath.Split('\\').LastOrDefault();
 
-                if (tmp != null)
+                if (fileName != null)
                 {
                     // The directory keeps its trailing separator: "C:\proj\board.xml" yields
                     // "C:\proj\".
-                    String tmp2 = inputPath.Remove(inputPath.Length - tmp.Length);
+                    String directory = inputPath.Remove(inputPath.Length - fileName.Length);
 
                     // The watcher covers the whole directory with no Filter, so events for other
                     // files arrive too and handlers compare full paths with ProjectPath. A rename
                     // within the directory therefore stays watched.
-                    m_watcher = new FileSystemWatcher(tmp2); 
+                    m_watcher = new FileSystemWatcher(directory); 
                     // LastAccess is included, so merely reading the file can raise Changed; such
                     // an event does not prove the contents changed.
                     m_watcher.NotifyFilter = (System.IO.NotifyFilters.FileName | System.IO.NotifyFilters.DirectoryName | System.IO.NotifyFilters.LastWrite | System.IO.NotifyFilters.LastAccess);
@@ -318,8 +318,8 @@ namespace GameConfig.IO
                         {
                             XmlSerializer xs = new XmlSerializer(typeof(CallarelGameConfiguration), GetSerializationOverrides());
 
-                            CallarelGameConfiguration scg = xs.Deserialize(sr) as CallarelGameConfiguration;
-                            CallarelGameConfigurationViewModel model = new CallarelGameConfigurationViewModel(scg, null);
+                            CallarelGameConfiguration configuration = xs.Deserialize(sr) as CallarelGameConfiguration;
+                            CallarelGameConfigurationViewModel project = new CallarelGameConfigurationViewModel(configuration, null);
 
                             ProjectPath = e.FullPath;
                             // The reloaded model matches the file on disk, so it counts as saved,
@@ -329,7 +329,7 @@ namespace GameConfig.IO
                             //! Recreate the file watcher for the new project.
                             CreateFileWatcher(e.FullPath);
 
-                            CurrentProject = model;
+                            CurrentProject = project;
                         }
                     }
                     else
@@ -524,8 +524,8 @@ namespace GameConfig.IO
                     {
                         XmlSerializer xs = new XmlSerializer(typeof(CallarelGameConfiguration), GetSerializationOverrides());
 
-                        CallarelGameConfiguration scg = xs.Deserialize(sr) as CallarelGameConfiguration;
-                        CallarelGameConfigurationViewModel model = new CallarelGameConfigurationViewModel(scg, null);
+                        CallarelGameConfiguration configuration = xs.Deserialize(sr) as CallarelGameConfiguration;
+                        CallarelGameConfigurationViewModel project = new CallarelGameConfigurationViewModel(configuration, null);
 
                         // Path, saved flag and watcher are set before CurrentProject, so listeners
                         // reacting to the new project already see its path.
@@ -535,7 +535,7 @@ namespace GameConfig.IO
                         //! Recreate the file watcher for the new project.
                         CreateFileWatcher(ofd.FileName);
 
-                        CurrentProject = model;
+                        CurrentProject = project;
                     }
 
                     return true;
@@ -841,10 +841,10 @@ namespace GameConfig.IO
 
                 // The name is the last backslash segment up to its first dot:
                 // "C:\proj\board.v2.xml" gives "board".
-                String tmp = m_projectPath.Split('\\').LastOrDefault();
-                if (tmp != null)
+                String fileName = m_projectPath.Split('\\').LastOrDefault();
+                if (fileName != null)
                 {
-                    return tmp.Split('.').FirstOrDefault();
+                    return fileName.Split('.').FirstOrDefault();
                 }
                 return String.Empty;
             }

@@ -132,9 +132,9 @@ namespace GameConfig.ViewModel
             {
                 // Looks the column up by id each time, so it returns null when the leaderboard is
                 // missing or no column has that id. With duplicate ids the first match wins.
-                LeaderboardViewModel LViewModel = (ParentOfType["LeaderboardViewModel"] as LeaderboardViewModel);
-                if (LViewModel != null && LViewModel.Columns != null)
-                    return LViewModel.Columns.Where(input => input.Id == m_conditionalOnColumnId).FirstOrDefault();
+                LeaderboardViewModel leaderboardViewModel = (ParentOfType["LeaderboardViewModel"] as LeaderboardViewModel);
+                if (leaderboardViewModel != null && leaderboardViewModel.Columns != null)
+                    return leaderboardViewModel.Columns.Where(column => column.Id == m_conditionalOnColumnId).FirstOrDefault();
                 return null;
             }
             set
@@ -155,13 +155,13 @@ namespace GameConfig.ViewModel
             // ComplexCommand, so a single undo restores the old type together with its old inputs.
             if (newValue == AggregationType.Ratio && oldValue != AggregationType.Ratio)
             {
-                ObservableCollection<ColumnInput> oldColumnInput = new ObservableCollection<ColumnInput>();
-                oldColumnInput.Add(new ColumnInput { Ordinal = "0", });
-                oldColumnInput.Add(new ColumnInput { Ordinal = "1", });
+                ObservableCollection<ColumnInput> newColumnInput = new ObservableCollection<ColumnInput>();
+                newColumnInput.Add(new ColumnInput { Ordinal = "0", });
+                newColumnInput.Add(new ColumnInput { Ordinal = "1", });
 
                 TargetSetPropertyCommand<Aggregation, ObservableCollection<ColumnInput>> cooperativeItem1 = 
                     new TargetSetPropertyCommand<Aggregation,ObservableCollection<ColumnInput>>(
-                    ModelContext as Aggregation, oldColumnInput, null, "ColumnInput");
+                    ModelContext as Aggregation, newColumnInput, null, "ColumnInput");
                 TargetSetPropertyCommand<Aggregation, GameInput> cooperativeItem2 = 
                     new TargetSetPropertyCommand<Aggregation, GameInput>(ModelContext as Aggregation,
                     null, (ModelContext as Aggregation).GameInput, "GameInput");

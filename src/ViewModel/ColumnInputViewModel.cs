@@ -87,11 +87,11 @@ namespace GameConfig.ViewModel
             {
                 // Returns null when there is no leaderboard ancestor or it has no columns, and
                 // also when no column carries the id, so a dangling id shows as no selection.
-                var configViewModel = ParentOfType[typeof(LeaderboardViewModel).Name] as LeaderboardViewModel;
-                if (configViewModel != null && configViewModel.Columns != null)
+                var leaderboardViewModel = ParentOfType[typeof(LeaderboardViewModel).Name] as LeaderboardViewModel;
+                if (leaderboardViewModel != null && leaderboardViewModel.Columns != null)
                 {
-                    return configViewModel.Columns.Where(input =>
-                            input.Id == m_columnId).FirstOrDefault();
+                    return leaderboardViewModel.Columns.Where(column =>
+                            column.Id == m_columnId).FirstOrDefault();
                 }
                 return null;
             }

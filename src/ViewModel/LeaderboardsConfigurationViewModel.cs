@@ -137,18 +137,18 @@ namespace GameConfig.ViewModel
                 return 1;
             }
 
-            int nextId = 0;
+            int maxId = 0;
             foreach (InputViewModel input in Inputs)
             {
                 int currentId;
                 bool success = int.TryParse(input.Id, out currentId);
-                if (success && currentId > nextId)
+                if (success && currentId > maxId)
                 {
-                    nextId = currentId;
+                    maxId = currentId;
                 }
             }
 
-            return nextId + 1;
+            return maxId + 1;
         }
 
         private int GetNextLeaderboardId()
@@ -158,18 +158,18 @@ namespace GameConfig.ViewModel
                 return 1;
             }
 
-            int nextId = 0;
+            int maxId = 0;
             foreach (LeaderboardViewModel leaderboard in Leaderboards)
             {
                 int currentId;
                 bool success = int.TryParse(leaderboard.Id, out currentId);
-                if (success && currentId > nextId)
+                if (success && currentId > maxId)
                 {
-                    nextId = currentId;
+                    maxId = currentId;
                 }
             }
 
-            return nextId + 1;
+            return maxId + 1;
         }
 
         /// <summary>
@@ -183,7 +183,7 @@ namespace GameConfig.ViewModel
                 return 1;
             }
 
-            int nextId = 0;
+            int maxSuffix = 0;
             foreach (CategoryViewModel category in Categories)
             {
                 char[] chars = category.Name.ToCharArray();
@@ -205,13 +205,13 @@ namespace GameConfig.ViewModel
 
                 int currentId;
                 bool success = int.TryParse(endNumbers, out currentId);
-                if (success && currentId > nextId)
+                if (success && currentId > maxSuffix)
                 {
-                    nextId = currentId;
+                    maxSuffix = currentId;
                 }
             }
 
-            return nextId + 1;
+            return maxSuffix + 1;
         }
 
         /// <summary>

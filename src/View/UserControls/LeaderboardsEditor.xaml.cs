@@ -205,9 +205,9 @@ namespace GameConfig.View.UserControls
                 {
                     List<LeaderboardViewModel> leaderboards = new List<LeaderboardViewModel>();
 
-                    foreach (object column in LeaderboardsDataGrid.SelectedItems)
+                    foreach (object item in LeaderboardsDataGrid.SelectedItems)
                     {
-                        leaderboards.Add(column as LeaderboardViewModel);
+                        leaderboards.Add(item as LeaderboardViewModel);
                     }
 
                     leaderboardGridViewModel.RemoveLeaderboardRange(leaderboards);
@@ -526,11 +526,11 @@ namespace GameConfig.View.UserControls
 
             if (categoryPermutationGridViewModel != null)
             {
-                CategoryPermutationViewModel category = CategoryPermutationsDataGrid.SelectedItem as CategoryPermutationViewModel;
+                CategoryPermutationViewModel categoryPermutation = CategoryPermutationsDataGrid.SelectedItem as CategoryPermutationViewModel;
 
-                if (category != null)
+                if (categoryPermutation != null)
                 {
-                    categoryPermutationGridViewModel.RemoveCategoryPermutation(category);
+                    categoryPermutationGridViewModel.RemoveCategoryPermutation(categoryPermutation);
                 }
             }
         }

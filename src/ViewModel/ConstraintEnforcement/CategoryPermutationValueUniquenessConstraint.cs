@@ -34,12 +34,12 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
         {
             if (!string.IsNullOrEmpty(m_targetVM.Value))
             {
-                foreach (CategoryPermutationViewModel categoryPermutations in m_parentVM.CategoryPermutations)
+                foreach (CategoryPermutationViewModel categoryPermutation in m_parentVM.CategoryPermutations)
                 {
                     // Items are excluded by reference. Values are compared after normalization, so
                     // order does not matter.
-                    if (categoryPermutations != m_targetVM &&
-                        BuildAlphabeticalOrderedValue(categoryPermutations.Value) == BuildAlphabeticalOrderedValue(m_targetVM.Value))
+                    if (categoryPermutation != m_targetVM &&
+                        BuildAlphabeticalOrderedValue(categoryPermutation.Value) == BuildAlphabeticalOrderedValue(m_targetVM.Value))
                     {
                         Message = "Non-unique CategoryPermutation detected: ["  + m_targetVM.Value + "]" + ".";
                         State = ConstraintState.Warning;

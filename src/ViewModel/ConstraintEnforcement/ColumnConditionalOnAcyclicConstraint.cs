@@ -50,7 +50,7 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
                 }
 
                 // Check that there are no cycles among the Columns' "ConditionalOn" graph.
-                string pattern = m_targetVM.Id;
+                string startId = m_targetVM.Id;
                 // This follows ConditionalOnColumnRef from column to column. Reaching this
                 // column's id again means a cycle, for example A -> B -> A. The walk ends at a
                 // column with no Aggregation or no reference, or at an id it has already passed,
@@ -60,7 +60,7 @@ namespace GameConfig.ViewModel.ConstraintEnforcement
                 while (t.Aggregation != null && t.Aggregation.ConditionalOnColumnRef != null && visited.Add(t.Id))
                 {
                     t = t.Aggregation.ConditionalOnColumnRef;
-                    if (t.Id == pattern)
+                    if (t.Id == startId)
                     {
                         Message = "Circular ConditionalOn detected. Id: " + "[" + m_targetVM.Id + "]" + ". " + "Name: " + "[" + m_targetVM.Name + "]" + ".";
                         State = ConstraintState.Warning;
